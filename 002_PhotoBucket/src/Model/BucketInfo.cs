@@ -1,0 +1,151 @@
+using System.ComponentModel;
+using System.Collections.Generic;
+using PhotoBucket.Cloud;
+using System.Collections.ObjectModel;
+using Google.Cloud.Storage.V1;
+using System.Linq;
+using System.Windows;
+using System.Threading.Tasks;
+
+namespace PhotoBucket.Model
+{
+    /// <summary>
+    /// Holds one bucket's gallery state. LoadedItems has everything fetched so far, and Items holds
+    /// the page or search results on screen.
+    /// </summary>
+    public class BucketInfo : NotifiedBase
+    {
+        public readonly HashSet<BucketItem> LoadedItems = new HashSet<BucketItem>();
+        public ObservableCollection<BucketItem> Items { get; set; } = new ObservableCollection<BucketItem>();
+        public string Title { get; set; }
+        public string Header { get; set; }
+
+        public BackgroundWorker backgroundWorker = new BackgroundWorker();
+        private string _searchText;
+        public string SearchText
+        {
+            get
+            {
+                return _searchText;
+            }
+
+            set
+            {
+                _searchText = value;
+                Search();
+                OnPropertyChanged(nameof(SearchText));
+            }
+        }
+        /// <summary>
+        /// A call made while the worker is still busy makes RunWorkerAsync throw, which shows the
+        /// connection message.
+        /// </summary>
+        internal async Task Initialize()
+        {
+            try
+            {
+
+                backgroundWorker.DoWork += backgroundWorker_DoWork;
+                backgroundWorker.RunWorkerAsync();
+            }
+            catch
+            {
+                MessageBox.Show("Please check your internet connection..!", "Something went wrong ! Please try again...");
+            }
+        }
+        private async void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                // A bucket already showing items is not fetched again. Reset empties Items, so the
+                // next load runs.
+                if (Items.Any()) return;
+                var firstLoad = false;
+                await Task.Run(() =>
+                {
+                    StorageClient storageClient = CloudManager.GetClient();
+                    foreach (var itemId in CloudManager.CreateThumbnailQueue(this.Title))
+                    {
+                        var item = CloudManager.GetItem(storageClient, this.Title, itemId);
+                        LoadedItems.Add(item);
+                        // When the 25th item arrives, the first page is posted to the UI thread so
+                        // the gallery fills before the rest load. This happens only once per load.
+                        if (LoadedItems.Count == 25)
+                        {
+                            firstLoad = true;
+                            Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
+                            {
+                                foreach (var x in LoadedItems.ToArray().Take(25))
+                                {
+                                    x.IsLiked = ItemMetadataManager.Contains1(this.Title, x.Title);
+                                    this.Items.Add(x);
+                                }
+                            }));
+                        }
+                    }
+                });
+                // Buckets with fewer than 25 items never reach that point, so their page is added
+                // here.
+                if (!firstLoad)
+                {
+                    foreach (var item in LoadedItems.Take(25))
+                    {
+
+                        this.Items.Add(item);
+                    }
+                }
+                // Like flags are set on every loaded item, including those past the first page.
+                foreach (var item in LoadedItems.ToArray())
+                {
+                    item.IsLiked = ItemMetadataManager.Contains1(Title, item.Title);
+                }
+                
+                // Text typed during the load filtered only a partial set, so the search runs again
+                // over the full one.
+                if (!string.IsNullOrEmpty(SearchText))
+                    Search();
+            }
+            catch
+            {
+                MessageBox.Show("Please check your internet connection..!", "Something went wrong ! Please try again...");
+            }
+        }
+
+        /// <summary>
+        /// Empty text restores the first 25 items. Otherwise every item whose Url contains the
+        /// text, ignoring case, is shown without paging.
+        /// </summary>
+        public void Search()
+        {
+            Items?.Clear();
+            if (string.IsNullOrEmpty(SearchText))
+            {
+                foreach (var item in LoadedItems.ToArray().Take(25))
+                {
+                    this.Items.Add(item);
+                }
+                return;
+            }
+            foreach (var item in LoadedItems.ToArray())
+            {
+                if (item.Url.ToLowerInvariant().Contains(SearchText.ToLowerInvariant()))
+                    this.Items.Add(item);
+            }
+        }
+
+        public void Reset()
+        {
+            this.LoadedItems.Clear();
+            this.Items.Clear();
+        }
+
+        public void LoadMoreItems() 
+        {
+            // Appends the next 25 after what is shown. With 25 on screen, it adds items 26 to 50.
+            foreach(var item in LoadedItems.ToArray().Skip(Items.Count).Take(25))
+            {
+                this.Items.Add(item);
+            }
+        }
+    }
+}
