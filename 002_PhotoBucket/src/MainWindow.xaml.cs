@@ -14,6 +14,7 @@ using System.Runtime.InteropServices;
 using PhotoBucket.Controls;
 using PhotoBucket.Views;
 using PhotoBucket.ViewModel;
+using applicense;
 
 namespace PhotoBucket
 {
@@ -30,7 +31,7 @@ namespace PhotoBucket
         {
             try
             {
-                var result = applicense("YOUR_STORE_PRODUCT_ID");
+                var result = LicenseChecker.applicense("YOUR_STORE_PRODUCT_ID");
                 if (result.Contains("purchased"))
                 {
                     applic = true;
@@ -63,6 +64,9 @@ namespace PhotoBucket
         {
             // Detaching first means the menu is built only once, even if Loaded fires again.
             Loaded -= OnLoaded;
+
+            // A copy that is not purchased shuts down here.
+            licensecheck();
 
             _viewModel.IsLoadingMenu = true;
 

@@ -1,3 +1,4 @@
+using Google.Api.Gax;
 using Google.Apis.Auth.OAuth2;
 using Google.Cloud.Storage.V1;
 using PhotoBucket.Model;
@@ -37,7 +38,7 @@ namespace PhotoBucket.Cloud
         /// </summary>
         public static BucketItem GetItem(StorageClient storage, string bucket, string item)
         {
-            GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+            GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
             UrlSigner urlSigner = UrlSigner.FromCredential(cred);
             // The signed link allows only GET and expires five hours after signing, so a view kept
             // open longer needs fresh links.
@@ -46,8 +47,14 @@ namespace PhotoBucket.Cloud
         }
         public static StorageClient GetClient()
         {
-            GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
-            StorageClient storage = StorageClient.Create(cred);
+            GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
+            // STORAGE_EMULATOR_HOST, where it is set, points the client at a Cloud Storage
+            // emulator on this machine; elsewhere it goes to Google's service.
+            StorageClient storage = new StorageClientBuilder
+            {
+                Credential = cred,
+                EmulatorDetection = EmulatorDetection.EmulatorOrProduction
+            }.Build();
             return storage;
         }
 
@@ -79,7 +86,7 @@ namespace PhotoBucket.Cloud
         /// </summary>
         public static BucketItem GetBucketItem(string bucket, string title)
         {
-            GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+            GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
             UrlSigner urlSigner = UrlSigner.FromCredential(cred);
             string url = urlSigner.Sign(bucket, title, TimeSpan.FromHours(5), HttpMethod.Get);
 
@@ -106,7 +113,7 @@ namespace PhotoBucket.Cloud
 
                 foreach (var storageObject in storageObjects)
                 {
-                    GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+                    GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
                     UrlSigner urlSigner = UrlSigner.FromCredential(cred);
                     string url = urlSigner.Sign(bucket.Name, storageObject.Name, TimeSpan.FromHours(5), HttpMethod.Get);
                     items.Add(url);
@@ -149,7 +156,7 @@ namespace PhotoBucket.Cloud
                     // and would otherwise be treated as full-size images.
                     if (storageObject.Name.EndsWith("1thumb.png"))
                     {
-                        GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+                        GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
                         UrlSigner urlSigner = UrlSigner.FromCredential(cred);
                         string url = urlSigner.Sign(bucket, storageObject.Name, TimeSpan.FromHours(5), HttpMethod.Get);
                         detail.Previews.Add(url);
@@ -157,7 +164,7 @@ namespace PhotoBucket.Cloud
 
                     else if (storageObject.Name.EndsWith(".png") && !storageObject.Name.Contains("thumb.png"))
                     {
-                        GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+                        GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
                         UrlSigner urlSigner = UrlSigner.FromCredential(cred);
                         string url = urlSigner.Sign(bucket, storageObject.Name, TimeSpan.FromHours(5), HttpMethod.Get);
                         detail.Large.Add(url);
@@ -168,7 +175,7 @@ namespace PhotoBucket.Cloud
 
                     else if (storageObject.Name.EndsWith(".jpg"))
                     { 
-                        GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+                        GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
                         UrlSigner urlSigner = UrlSigner.FromCredential(cred);
                         string url = urlSigner.Sign(bucket, storageObject.Name, TimeSpan.FromHours(5), HttpMethod.Get);
                         detail.Items.Add(new BucketItemId() { Id = Path.GetExtension(storageObject.Name).Replace(".", string.Empty).ToUpper(), Url = url });
@@ -176,7 +183,7 @@ namespace PhotoBucket.Cloud
 
                     else
                     {
-                        GoogleCredential cred = GoogleCredential.FromJson("{\"type\": \"service_account\",\r\n  \"project_id\": \"<PROJECT_ID>\",\r\n  \"private_key_id\": \"<PRIVATE_KEY_ID>\",\r\n  \"private_key\": \"<PRIVATE_KEY>\",\r\n  \"client_email\": \"<CLIENT_EMAIL>\",\r\n  \"client_id\": \"<CLIENT_ID>\",\r\n  \"auth_uri\": \"https://accounts.google.com/o/oauth2/auth\",\r\n  \"token_uri\": \"https://oauth2.googleapis.com/token\",\r\n  \"auth_provider_x509_cert_url\": \"https://www.googleapis.com/oauth2/v1/certs\",\r\n  \"client_x509_cert_url\": \"<CLIENT_X509_CERT_URL>\"}");
+                        GoogleCredential cred = GoogleCredential.FromFile(SettingsManager.SettingsFile);
                         UrlSigner urlSigner = UrlSigner.FromCredential(cred);
                         string url = urlSigner.Sign(bucket, storageObject.Name, TimeSpan.FromHours(5), HttpMethod.Get);
                         detail.Items.Add(new BucketItemId() { Id = Path.GetExtension(storageObject.Name).Replace(".", string.Empty).ToUpper(), Url = url });

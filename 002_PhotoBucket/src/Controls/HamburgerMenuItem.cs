@@ -15,7 +15,7 @@ namespace PhotoBucket.Controls
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(HamburgerMenuItem), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty IconProperty =
-            DependencyProperty.Register("Icon", typeof(PackIconMaterialKind), typeof(HamburgerMenuItem), new PropertyMetadata(null));
+            DependencyProperty.Register("Icon", typeof(PackIconMaterialKind), typeof(HamburgerMenuItem), new PropertyMetadata(default(PackIconMaterialKind)));
         public static readonly DependencyProperty SelectionIndicatorColorProperty =
             DependencyProperty.Register("SelectionIndicatorColor", typeof(Brush), typeof(HamburgerMenuItem), new PropertyMetadata(Brushes.Blue));
         public static readonly DependencyProperty SelectionCommandProperty =
@@ -48,7 +48,7 @@ namespace PhotoBucket.Controls
         }
 
         /// <summary>
-        /// Only stored here; nothing in this class invokes it.
+        /// HamburgerMenu runs it when this item is chosen.
         /// </summary>
         public ICommand SelectionCommand
         {

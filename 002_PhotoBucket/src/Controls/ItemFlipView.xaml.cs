@@ -513,7 +513,7 @@ namespace PhotoBucket.Controls
                     var secondLink = firstLink.Replace("googleapis", "apis").Replace("cds", "");
 
                     // The derived link is appended unescaped as a prefilled form field.
-                    Process.Start("https://docs.google.com/forms/d/e/YOUR_FORM_ID/viewform?usp=pp_url&entry.2088009237="+secondLink);
+                    Process.Start(new ProcessStartInfo { FileName = "https://docs.google.com/forms/d/e/YOUR_FORM_ID/viewform?usp=pp_url&entry.2088009237="+secondLink, UseShellExecute = true });
 
                     break;
                 }
@@ -548,7 +548,7 @@ namespace PhotoBucket.Controls
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
            // Opens the link through the shell's default handler.
-           Process.Start(e.Uri.ToString());
+           Process.Start(new ProcessStartInfo { FileName = e.Uri.ToString(), UseShellExecute = true });
         }
     }
 

@@ -136,8 +136,8 @@ namespace PhotoBucket.Controls
         private void ItemFlipView_IsVisibleChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
             // This handler runs on both showing and hiding, so the list comes back only once the
-            // viewer is collapsed again.
-            if (ItemFlipView.Visibility == System.Windows.Visibility.Collapsed)
+            // viewer is hidden or collapsed again.
+            if (ItemFlipView.Visibility != System.Windows.Visibility.Visible)
             {
                 listscroll.Opacity = 1;
             }

@@ -85,14 +85,17 @@ namespace PhotoBucket.Model
                     }
                 });
                 // Buckets with fewer than 25 items never reach that point, so their page is added
-                // here.
+                // here, on the UI thread as well.
                 if (!firstLoad)
                 {
-                    foreach (var item in LoadedItems.Take(25))
+                    Application.Current.Dispatcher.Invoke(() =>
                     {
+                        foreach (var item in LoadedItems.Take(25))
+                        {
 
-                        this.Items.Add(item);
-                    }
+                            this.Items.Add(item);
+                        }
+                    });
                 }
                 // Like flags are set on every loaded item, including those past the first page.
                 foreach (var item in LoadedItems.ToArray())
@@ -101,9 +104,9 @@ namespace PhotoBucket.Model
                 }
                 
                 // Text typed during the load filtered only a partial set, so the search runs again
-                // over the full one.
+                // over the full one, on the UI thread that owns Items.
                 if (!string.IsNullOrEmpty(SearchText))
-                    Search();
+                    Application.Current.Dispatcher.Invoke(Search);
             }
             catch
             {

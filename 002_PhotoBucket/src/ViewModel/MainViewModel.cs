@@ -13,14 +13,15 @@ using PhotoBucket.Views;
 namespace PhotoBucket.ViewModel
 {
     /// <summary>
-    /// Holds the side menu and the view shown beside it. The Favorites and About views are built
-    /// once and reused. Every bucket selection builds a new DetailView.
+    /// Holds the side menu and the view shown beside it. The Home, Favorites, Upload and About
+    /// views are built once and reused. Every bucket selection builds a new DetailView.
     /// </summary>
     public class MainViewModel : NotifiedBase
     {
         private bool _isLoadingMenu;
         private readonly HomeView _homeView = new HomeView();
         private readonly FavoriteView _favoriteView = new FavoriteView();
+        private readonly UploadView _uploadView = new UploadView();
         private readonly About _aboutView = new About();
         public UserControl _currentView;
         /// <summary>
@@ -53,6 +54,8 @@ namespace PhotoBucket.ViewModel
 
         public MainViewModel()
         {
+            _homeView.ParentViewModel = this;
+            _uploadView.ParentViewModel = this;
         }
         private List<HamburgerMenuItem> _items;
         /// <summary>
@@ -104,8 +107,8 @@ namespace PhotoBucket.ViewModel
                 fav,
             };
             // Tag.Title is the bucket name handed to CloudManager, and Header is the heading text.
-            // Text must not be Home, Favorites or About, because Execute picks fixed views by Text
-            // before it looks at Tag.
+            // Text must not be Home, Favorites, Upload or About, because Execute picks fixed views
+            // by Text before it looks at Tag.
             HamburgerMenuItem open1 = new HamburgerMenuItem()
             {
                 Text = "Designs",
@@ -418,8 +421,24 @@ namespace PhotoBucket.ViewModel
             item17.SelectionCommand = new RelayCommand(_ => Execute(item17));
             _items.Add(item17);
 
-            // About carries no Tag. Only the About case in Execute keeps it away from the
-            // BucketInfo cast.
+            HamburgerMenuItem home = new HamburgerMenuItem()
+            {
+                Text = "Home",
+                Icon = PackIconMaterialKind.Home,
+            };
+            home.SelectionCommand = new RelayCommand(_ => Execute(home));
+            _items.Add(home);
+
+            HamburgerMenuItem upload = new HamburgerMenuItem()
+            {
+                Text = "Upload",
+                Icon = PackIconMaterialKind.Upload,
+            };
+            upload.SelectionCommand = new RelayCommand(_ => Execute(upload));
+            _items.Add(upload);
+
+            // Home, Upload and About carry no Tag. Only their cases in Execute keep them away from
+            // the BucketInfo cast.
             HamburgerMenuItem about = new HamburgerMenuItem()
             {
                 Text = "About",
@@ -428,7 +447,7 @@ namespace PhotoBucket.ViewModel
             about.SelectionCommand = new RelayCommand(_ => Execute(about));
             _items.Add(about);
 
-            // Select first item.
+            // Shows Designs, the second item, at start.
             Execute(open1);
 
             return Task.FromResult<List<HamburgerMenuItem>>(_items);
@@ -436,7 +455,7 @@ namespace PhotoBucket.ViewModel
         }
         /// <summary>
         /// Routes a menu item to its view by Text, not by reference. Any item whose Text is
-        /// Favorites or About opens that fixed view.
+        /// Home, Favorites, Upload or About opens that fixed view.
         /// </summary>
         public void Execute(object args)
         {
@@ -447,6 +466,12 @@ namespace PhotoBucket.ViewModel
                     // Display **HomeView**.
                     CurrentView = null;
                     CurrentView = _homeView;
+                    break;
+
+                case "Upload":
+                    // Display **UploadView**.
+                    CurrentView = null;
+                    CurrentView = _uploadView;
                     break;
 
                 case "Favorites":
@@ -478,13 +503,13 @@ namespace PhotoBucket.ViewModel
         }
 
         /// <summary>
-        /// Looks up by display Text, not by bucket Title. The title must match a menu item that
+        /// Looks up by display Text or by bucket Title. The title must match a menu item that
         /// carries a BucketInfo. Selecting that item moves the menu highlight, and a new DetailView
         /// is opened for its bucket.
         /// </summary>
         public BucketInfo GoTo(string title)
         {
-            var item = this._items.FirstOrDefault(x => x.Text == title);
+            var item = this._items.FirstOrDefault(x => x.Text == title || (x.Tag as BucketInfo)?.Title == title);
             item.IsSelected = true;
             var bucket = item.Tag as BucketInfo;
             OpenBucketDetailsPage(bucket);
@@ -507,12 +532,12 @@ namespace PhotoBucket.ViewModel
 
         public void TryAddMenu(string bucket)
         {
-            // Inserts two places from the end, ahead of Parties and About. With the 26 fixed
-            // items, the new one goes to index 24.
+            // Inserts two places from the end, ahead of Upload and About. With the 28 fixed
+            // items, the new one goes to index 26.
             var insertPlace = _items.Count - 2;
-            // Text is the duplicate key, so a bucket whose name equals any existing menu Text,
-            // including Favorites or About, is not added. The new BucketInfo has no Header.
-            if (_items.All(x => x.Text != bucket))
+            // A bucket whose name equals any existing menu Text, including Favorites or About, or
+            // the Title of a menu item's bucket, is not added. The new BucketInfo has no Header.
+            if (_items.All(x => x.Text != bucket && (x.Tag as BucketInfo)?.Title != bucket))
             {
                 var item = new HamburgerMenuItem()
                 {
@@ -539,19 +564,17 @@ namespace PhotoBucket.ViewModel
             var detail = GoTo(preview.Title);
             // This is read right after GoTo, so it is the DetailView that GoTo just created.
             var detailView = this.CurrentView as DetailView;
-            // Polls every 2 seconds until the background load has put at least 30 items into
-            // LoadedItems.
-            while (detail.LoadedItems.Count < 30)
-            {
-                await Task.Delay(2000);
-            }
             // Keeps everything up to and including the first '?', so a/b.png?t=1 becomes a/b.png?.
             // A URL without '?' gives an empty string.
             url = System.Text.RegularExpressions.Regex.Match(url, @"^(.*?)\?").Value;
             // Compares against a snapshot because the load task may still be adding to
-            // LoadedItems. With an empty key, the first loaded URL without '?' also matches. With
-            // no match at all, item is null.
-            var item = detail.LoadedItems.ToArray().FirstOrDefault(x => System.Text.RegularExpressions.Regex.Match(x.Url, @"^(.*?)\?").Value == url);
+            // LoadedItems. With an empty key, the first loaded URL without '?' also matches.
+            // Polls every 2 seconds until the background load has brought in the clicked item.
+            BucketItem item;
+            while ((item = detail.LoadedItems.ToArray().FirstOrDefault(x => System.Text.RegularExpressions.Regex.Match(x.Url, @"^(.*?)\?").Value == url)) == null)
+            {
+                await Task.Delay(2000);
+            }
             detailView.OpenFlipView(item);
         }
     }

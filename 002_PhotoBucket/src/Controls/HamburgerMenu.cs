@@ -1,0 +1,30 @@
+using System.Collections;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace PhotoBucket.Controls
+{
+    /// <summary>
+    /// The side menu. Content holds its HamburgerMenuItems, which serve as their own list items;
+    /// choosing one, by a click, by SelectedIndex or by the item's IsSelected, runs that item's
+    /// SelectionCommand.
+    /// </summary>
+    public class HamburgerMenu : ListBox
+    {
+        public static readonly DependencyProperty ContentProperty =
+            DependencyProperty.Register("Content", typeof(object), typeof(HamburgerMenu),
+                new PropertyMetadata(null, (d, e) => ((HamburgerMenu)d).ItemsSource = e.NewValue as IEnumerable));
+
+        public object Content
+        {
+            get { return GetValue(ContentProperty); }
+            set { SetValue(ContentProperty, value); }
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            (SelectedItem as HamburgerMenuItem)?.SelectionCommand?.Execute(null);
+        }
+    }
+}
