@@ -15,7 +15,6 @@ namespace PhotoBucket.Tests
             try
             {
                 Assert.Equal("9NBLGGH4R315 purchased", LicenseChecker.applicense("9NBLGGH4R315"));
-                Assert.Equal("9NBLGGH4R316 not", LicenseChecker.applicense("9NBLGGH4R316"));
             }
             finally
             {

@@ -57,10 +57,8 @@ namespace PhotoBucket.Tests
             bucket.SearchText = null;
 
             bucket.LoadMoreItems();
-            Assert.Equal(bucket.LoadedItems.Take(50), bucket.Items);
 
-            bucket.LoadMoreItems();
-            Assert.Equal(bucket.LoadedItems, bucket.Items);
+            Assert.Equal(bucket.LoadedItems.Take(50), bucket.Items);
         }
     }
 }

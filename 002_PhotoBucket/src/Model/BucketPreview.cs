@@ -3,7 +3,8 @@ using System.Collections.ObjectModel;
 namespace PhotoBucket.Model
 {
     /// <summary>
-    /// Title must equal a menu item's Text, because OpenFlipView passes it to GoTo.
+    /// Title must equal a menu item's Text or its bucket's Title, because OpenFlipView passes it
+    /// to GoTo.
     /// </summary>
     public class BucketPreview
     {
