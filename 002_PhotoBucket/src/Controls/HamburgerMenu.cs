@@ -1,13 +1,14 @@
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace PhotoBucket.Controls
 {
     /// <summary>
     /// The side menu. Content holds its HamburgerMenuItems, which serve as their own list items;
-    /// choosing one, by a click, by SelectedIndex or by the item's IsSelected, runs that item's
-    /// SelectionCommand.
+    /// choosing one with the mouse runs that item's SelectionCommand. A selection set from code, by
+    /// SelectedIndex or by the item's IsSelected, only moves the highlight.
     /// </summary>
     public class HamburgerMenu : ListBox
     {
@@ -24,7 +25,8 @@ namespace PhotoBucket.Controls
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
-            (SelectedItem as HamburgerMenuItem)?.SelectionCommand?.Execute(null);
+            if (IsMouseOver && Mouse.LeftButton == MouseButtonState.Pressed)
+                (SelectedItem as HamburgerMenuItem)?.SelectionCommand?.Execute(null);
         }
     }
 }

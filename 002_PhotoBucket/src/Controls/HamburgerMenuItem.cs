@@ -48,7 +48,7 @@ namespace PhotoBucket.Controls
         }
 
         /// <summary>
-        /// HamburgerMenu runs it when this item is chosen.
+        /// HamburgerMenu runs it when the user chooses this item with the mouse.
         /// </summary>
         public ICommand SelectionCommand
         {

@@ -124,8 +124,8 @@ namespace PhotoBucket.Controls
             // content fits without scrolling, loads nothing.
             if (listscroll.ScrollableHeight - listscroll.VerticalOffset < 600 && listscroll.ScrollableHeight - listscroll.VerticalOffset != 0)
             {
-                // Items are fetched only when the list's Tag holds a BucketInfo; any other Tag
-                // makes scrolling do nothing.
+                // The list's Tag is this view's DataContext: the bucket in DetailView, so its
+                // gallery pages; in Favorites it is not a BucketInfo, so scrolling there loads nothing.
                 if(listView.Tag is BucketInfo bucketInfo)
                 {
                     bucketInfo.LoadMoreItems();

@@ -21,6 +21,13 @@ namespace PhotoBucket.Model
         public string Header { get; set; }
 
         public BackgroundWorker backgroundWorker = new BackgroundWorker();
+
+        public BucketInfo()
+        {
+            // Added once, so each Initialize runs one load.
+            backgroundWorker.DoWork += backgroundWorker_DoWork;
+        }
+
         private string _searchText;
         public string SearchText
         {
@@ -45,7 +52,6 @@ namespace PhotoBucket.Model
             try
             {
 
-                backgroundWorker.DoWork += backgroundWorker_DoWork;
                 backgroundWorker.RunWorkerAsync();
             }
             catch

@@ -503,12 +503,13 @@ namespace PhotoBucket.ViewModel
         }
 
         /// <summary>
-        /// Looks up by display Text or by bucket Title. The title must match a menu item that
-        /// carries a BucketInfo. Selecting that item moves the menu highlight, and a new DetailView
-        /// is opened for its bucket.
+        /// Looks up by display Text or by bucket Title. A bucket the menu lacks, such as one an
+        /// upload made in an earlier run, joins it first through TryAddMenu. Selecting that item
+        /// moves the menu highlight, and a new DetailView is opened for its bucket.
         /// </summary>
         public BucketInfo GoTo(string title)
         {
+            TryAddMenu(title);
             var item = this._items.FirstOrDefault(x => x.Text == title || (x.Tag as BucketInfo)?.Title == title);
             item.IsSelected = true;
             var bucket = item.Tag as BucketInfo;
@@ -516,17 +517,19 @@ namespace PhotoBucket.ViewModel
             return bucket;
         }
         /// <summary>
-        /// Syncs a like change back to the bucket the item came from. It then drops the item from
-        /// the favorites page, whatever the new IsLiked value.
+        /// Syncs a like change back to the bucket the item came from, where that bucket is in the
+        /// menu and has the item loaded. It then drops the item from the favorites page, whatever
+        /// the new IsLiked value.
         /// </summary>
         public void UpdateItem(BucketItem item)
         {
             // Buckets are found by matching BucketInfo.Title against item.Bucket. Items without a
             // BucketInfo Tag, such as Favorites and About, give null through ?. and never match.
-            BucketInfo bucketInfo = (BucketInfo)this._items.FirstOrDefault(x => (x.Tag as BucketInfo)?.Title == item.Bucket).Tag;
+            BucketInfo bucketInfo = this._items.FirstOrDefault(x => (x.Tag as BucketInfo)?.Title == item.Bucket)?.Tag as BucketInfo;
             // Matching by Title lets the passed item be a different object from the one in
-            // LoadedItems. That title must already be loaded.
-            bucketInfo.LoadedItems.FirstOrDefault(x => x.Title == item.Title).IsLiked = item.IsLiked;
+            // LoadedItems.
+            var loadedItem = bucketInfo?.LoadedItems.FirstOrDefault(x => x.Title == item.Title);
+            if (loadedItem != null) loadedItem.IsLiked = item.IsLiked;
             _favoriteView.RemoveItem(item);
         }
 
@@ -536,7 +539,8 @@ namespace PhotoBucket.ViewModel
             // items, the new one goes to index 26.
             var insertPlace = _items.Count - 2;
             // A bucket whose name equals any existing menu Text, including Favorites or About, or
-            // the Title of a menu item's bucket, is not added. The new BucketInfo has no Header.
+            // the Title of a menu item's bucket, is not added. The new BucketInfo's Header is its
+            // name.
             if (_items.All(x => x.Text != bucket && (x.Tag as BucketInfo)?.Title != bucket))
             {
                 var item = new HamburgerMenuItem()
@@ -545,6 +549,7 @@ namespace PhotoBucket.ViewModel
                     Icon = PackIconMaterialKind.VectorLink,
                     Tag = new BucketInfo()
                     {
+                        Header = bucket,
                         Title = bucket
                     },
                 };

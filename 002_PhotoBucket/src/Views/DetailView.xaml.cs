@@ -17,7 +17,7 @@ namespace PhotoBucket.Views
     {
         private readonly BucketInfo _bucket;
         /// <summary>
-        /// The bucket is the DataContext, so the header text binds to its Title.
+        /// The bucket is the DataContext, so the header text binds to its Header.
         /// </summary>
         public DetailView(BucketInfo bucket)
         {
@@ -128,8 +128,8 @@ namespace PhotoBucket.Views
         }
 
         /// <summary>
-        /// Refreshes the list view, rebinds the items, then repeats the load sequence with the
-        /// search cleared.
+        /// Refreshes the list view, rebinds the items, then empties the bucket through Reset and
+        /// repeats the load sequence with the search cleared, so the bucket is fetched again.
         /// </summary>
         private async void ReloadButton_OnClick(object sender, RoutedEventArgs e)
         {
@@ -141,6 +141,7 @@ namespace PhotoBucket.Views
 
             _bucket.SearchText = null;
             _bucket.Search();
+            _bucket.Reset();
             await _bucket.Initialize();
 
         }
