@@ -46,7 +46,7 @@ namespace PhotoBucket
         {
             // This event cannot stop the process from ending; it only reports.
             AppDomain.CurrentDomain.UnhandledException += (s, e) =>
-                ShowMessage(s.ToString());
+                ShowMessage(e.ExceptionObject.ToString());
 
             DispatcherUnhandledException += (s, e) =>
             {

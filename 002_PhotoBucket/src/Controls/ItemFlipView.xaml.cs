@@ -33,7 +33,10 @@ namespace PhotoBucket.Controls
         /// shown.
         /// </summary>
         private string itembuc;
-        private Point lastTouchDownPoint;
+        /// <summary>
+        /// Set by each touch down and cleared once its move has advanced the preview.
+        /// </summary>
+        private Point? lastTouchDownPoint;
 
         public ItemFlipView()
         {
@@ -96,7 +99,9 @@ namespace PhotoBucket.Controls
                 var id = button.Content?.ToString().ToLower();
                 var url = button.Tag.ToString();
                 var trimmedUrl = Regex.Match(url, "^(.*?)\\?").Value;
-                var fileName = WebUtility.UrlDecode(Path.GetFileName(trimmedUrl.Remove(trimmedUrl.Length - 1)));
+                // The name is cut to its last segment again after decoding, so encoded separators
+                // or parent-folder steps can't lead the file out of the chosen folder.
+                var fileName = Path.GetFileName(WebUtility.UrlDecode(Path.GetFileName(trimmedUrl.Remove(trimmedUrl.Length - 1))));
 
            
 
@@ -143,7 +148,7 @@ namespace PhotoBucket.Controls
 
                         }
 
-                        HttpClient client = new HttpClient();
+                        using HttpClient client = new HttpClient();
 
                         // The full URL, query included, is downloaded into memory before anything
                         // is written.
@@ -201,6 +206,24 @@ namespace PhotoBucket.Controls
                     }
                 catch (Exception ex)
                     { 
+                        // A failed download or write ends the busy bar and says so in the status.
+                        foreach (TextBlock tshirt in FindVisualChildren<TextBlock>(this))
+                        {
+                            if (tshirt.Name == "status")
+                            {
+                                tshirt.Text = "Download Failed";
+                            }
+
+                        }
+
+                        foreach (MetroProgressBar tshirt in FindVisualChildren<MetroProgressBar>(this))
+                        {
+                            if (tshirt.Name == "pbar")
+                            {
+                                tshirt.IsIndeterminate = false;
+                            }
+
+                        }
                         }
 
 
@@ -463,19 +486,24 @@ namespace PhotoBucket.Controls
             }
         }
 
+        private void MainFlip_TouchDown(object sender, TouchEventArgs e)
+        {
+            lastTouchDownPoint = e.GetTouchPoint(this).Position;
+        }
+
         private void MainFlip_TouchMove(object sender, TouchEventArgs e)
         {
             TouchPoint currentPoint = e.GetTouchPoint(this);
            
-            
+            if (lastTouchDownPoint == null) return;
                     
                 Point position = currentPoint.Position;
              
-                double deltaX = position.X - lastTouchDownPoint.X;
-                double deltaY = position.Y - lastTouchDownPoint.Y;
+                double deltaX = position.X - lastTouchDownPoint.Value.X;
+                double deltaY = position.Y - lastTouchDownPoint.Value.Y;
 
-                // Any nonzero movement from lastTouchDownPoint advances one page on each move
-                // event.
+                // Any nonzero movement from lastTouchDownPoint advances one page, once for each
+                // touch.
                 if (Math.Abs(deltaX) > 0 || Math.Abs(deltaY) > 0)
                 {
                     foreach (FlipView tshirt in FindVisualChildren<FlipView>(this))
@@ -488,6 +516,7 @@ namespace PhotoBucket.Controls
                     }
                    
                 }
+                lastTouchDownPoint = null;
 
                 }
             

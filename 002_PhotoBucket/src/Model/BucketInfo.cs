@@ -73,7 +73,12 @@ namespace PhotoBucket.Model
                     foreach (var itemId in CloudManager.CreateThumbnailQueue(this.Title))
                     {
                         var item = CloudManager.GetItem(storageClient, this.Title, itemId);
-                        LoadedItems.Add(item);
+                        // The UI thread copies LoadedItems meanwhile, so the set is changed and
+                        // copied only under its lock.
+                        lock (LoadedItems)
+                        {
+                            LoadedItems.Add(item);
+                        }
                         // When the 25th item arrives, the first page is posted to the UI thread so
                         // the gallery fills before the rest load. This happens only once per load.
                         if (LoadedItems.Count == 25)
@@ -81,7 +86,7 @@ namespace PhotoBucket.Model
                             firstLoad = true;
                             Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                             {
-                                foreach (var x in LoadedItems.ToArray().Take(25))
+                                foreach (var x in LoadedItemsSnapshot().Take(25))
                                 {
                                     x.IsLiked = ItemMetadataManager.Contains1(this.Title, x.Title);
                                     this.Items.Add(x);
@@ -104,7 +109,7 @@ namespace PhotoBucket.Model
                     });
                 }
                 // Like flags are set on every loaded item, including those past the first page.
-                foreach (var item in LoadedItems.ToArray())
+                foreach (var item in LoadedItemsSnapshot())
                 {
                     item.IsLiked = ItemMetadataManager.Contains1(Title, item.Title);
                 }
@@ -129,13 +134,13 @@ namespace PhotoBucket.Model
             Items?.Clear();
             if (string.IsNullOrEmpty(SearchText))
             {
-                foreach (var item in LoadedItems.ToArray().Take(25))
+                foreach (var item in LoadedItemsSnapshot().Take(25))
                 {
                     this.Items.Add(item);
                 }
                 return;
             }
-            foreach (var item in LoadedItems.ToArray())
+            foreach (var item in LoadedItemsSnapshot())
             {
                 if (item.Url.ToLowerInvariant().Contains(SearchText.ToLowerInvariant()))
                     this.Items.Add(item);
@@ -144,16 +149,30 @@ namespace PhotoBucket.Model
 
         public void Reset()
         {
-            this.LoadedItems.Clear();
+            lock (LoadedItems)
+            {
+                this.LoadedItems.Clear();
+            }
             this.Items.Clear();
         }
 
         public void LoadMoreItems() 
         {
             // Appends the next 25 after what is shown. With 25 on screen, it adds items 26 to 50.
-            foreach(var item in LoadedItems.ToArray().Skip(Items.Count).Take(25))
+            foreach(var item in LoadedItemsSnapshot().Skip(Items.Count).Take(25))
             {
                 this.Items.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// A copy of LoadedItems taken under its lock, safe while the load is adding to it.
+        /// </summary>
+        public BucketItem[] LoadedItemsSnapshot()
+        {
+            lock (LoadedItems)
+            {
+                return LoadedItems.ToArray();
             }
         }
     }

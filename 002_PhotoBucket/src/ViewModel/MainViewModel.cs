@@ -528,7 +528,7 @@ namespace PhotoBucket.ViewModel
             BucketInfo bucketInfo = this._items.FirstOrDefault(x => (x.Tag as BucketInfo)?.Title == item.Bucket)?.Tag as BucketInfo;
             // Matching by Title lets the passed item be a different object from the one in
             // LoadedItems.
-            var loadedItem = bucketInfo?.LoadedItems.FirstOrDefault(x => x.Title == item.Title);
+            var loadedItem = bucketInfo?.LoadedItemsSnapshot().FirstOrDefault(x => x.Title == item.Title);
             if (loadedItem != null) loadedItem.IsLiked = item.IsLiked;
             _favoriteView.RemoveItem(item);
         }
@@ -569,14 +569,14 @@ namespace PhotoBucket.ViewModel
             var detail = GoTo(preview.Title);
             // This is read right after GoTo, so it is the DetailView that GoTo just created.
             var detailView = this.CurrentView as DetailView;
-            // Keeps everything up to and including the first '?', so a/b.png?t=1 becomes a/b.png?.
-            // A URL without '?' gives an empty string.
-            url = System.Text.RegularExpressions.Regex.Match(url, @"^(.*?)\?").Value;
+            // Keeps everything before the first '?', so a/b.png?t=1 becomes a/b.png. A URL
+            // without '?' is kept whole.
+            url = System.Text.RegularExpressions.Regex.Match(url, @"^[^?]*").Value;
             // Compares against a snapshot because the load task may still be adding to
-            // LoadedItems. With an empty key, the first loaded URL without '?' also matches.
-            // Polls every 2 seconds until the background load has brought in the clicked item.
+            // LoadedItems. Polls every 2 seconds until the background load has brought in the
+            // clicked item.
             BucketItem item;
-            while ((item = detail.LoadedItems.ToArray().FirstOrDefault(x => System.Text.RegularExpressions.Regex.Match(x.Url, @"^(.*?)\?").Value == url)) == null)
+            while ((item = detail.LoadedItemsSnapshot().FirstOrDefault(x => System.Text.RegularExpressions.Regex.Match(x.Url, @"^[^?]*").Value == url)) == null)
             {
                 await Task.Delay(2000);
             }

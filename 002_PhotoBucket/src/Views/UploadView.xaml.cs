@@ -134,6 +134,7 @@ namespace PhotoBucket.Views
             }
             catch (Exception exception)
             {
+                MessageBox.Show("Upload failed. Please try again.");
                 return;
             }
             finally
