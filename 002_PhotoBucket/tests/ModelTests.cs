@@ -27,13 +27,13 @@ namespace PhotoBucket.Tests
             item.SetIsLiked(true);
             twin.SetIsLiked(true);
 
-            Assert.True(ItemMetadataManager.Contains1("likes", title));
-            Assert.False(ItemMetadataManager.Contains1("other", title));
+            Assert.True(ItemMetadataManager.Contains("likes", title));
+            Assert.False(ItemMetadataManager.Contains("other", title));
             Assert.Single(ItemMetadataManager.LikeList.Where(x => x.Bucket == "likes" && x.Title == title));
 
             item.SetIsLiked(false);
 
-            Assert.False(ItemMetadataManager.Contains1("likes", title));
+            Assert.False(ItemMetadataManager.Contains("likes", title));
             Assert.DoesNotContain(ItemMetadataManager.LikeList, x => x.Title == title);
         }
 

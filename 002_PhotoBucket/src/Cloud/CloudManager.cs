@@ -94,7 +94,7 @@ namespace PhotoBucket.Cloud
             {
                 Title = title,
                 Url = url,
-                IsLiked = ItemMetadataManager.Contains1(bucket, title),
+                IsLiked = ItemMetadataManager.Contains(bucket, title),
                 Bucket = bucket
             };
         }

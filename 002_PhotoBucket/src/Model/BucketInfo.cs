@@ -88,7 +88,7 @@ namespace PhotoBucket.Model
                             {
                                 foreach (var x in LoadedItemsSnapshot().Take(25))
                                 {
-                                    x.IsLiked = ItemMetadataManager.Contains1(this.Title, x.Title);
+                                    x.IsLiked = ItemMetadataManager.Contains(this.Title, x.Title);
                                     this.Items.Add(x);
                                 }
                             }));
@@ -111,7 +111,7 @@ namespace PhotoBucket.Model
                 // Like flags are set on every loaded item, including those past the first page.
                 foreach (var item in LoadedItemsSnapshot())
                 {
-                    item.IsLiked = ItemMetadataManager.Contains1(Title, item.Title);
+                    item.IsLiked = ItemMetadataManager.Contains(Title, item.Title);
                 }
                 
                 // Text typed during the load filtered only a partial set, so the search runs again

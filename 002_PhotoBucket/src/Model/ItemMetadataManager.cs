@@ -21,7 +21,7 @@ namespace PhotoBucket.Model
 
         public static void Like(BucketItem item)
         {
-            if (!Contains1(item.Bucket, item.Title))
+            if (!Contains(item.Bucket, item.Title))
             {
                 Likes.Insert(item);
             }
@@ -32,7 +32,7 @@ namespace PhotoBucket.Model
             Likes.DeleteMany(x => x.Bucket == item.Bucket && x.Title == item.Title);
         }
 
-        public static bool Contains1(string bucket, string title)
+        public static bool Contains(string bucket, string title)
         {
             return Likes.Exists(x => x.Bucket == bucket && x.Title == title);
         }
