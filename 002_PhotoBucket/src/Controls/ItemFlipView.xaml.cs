@@ -32,7 +32,7 @@ namespace PhotoBucket.Controls
         /// Bucket of the item passed to SetDataContext; it decides whether the source panel is
         /// shown.
         /// </summary>
-        private string itembuc;
+        private string itemBucket;
         /// <summary>
         /// Set by each touch down and cleared once its move has advanced the preview.
         /// </summary>
@@ -117,33 +117,33 @@ namespace PhotoBucket.Controls
                     try{
                         // Status elements sit inside templates, so they are found by name in the
                         // visual tree instead of through fields.
-                        foreach (StackPanel tshirt in FindVisualChildren<StackPanel>(this))
+                        foreach (StackPanel panel in FindVisualChildren<StackPanel>(this))
                         {
-                            if (tshirt.Name == "stackstatus")
+                            if (panel.Name == "stackstatus")
                             {
-                                tshirt.Visibility = Visibility.Visible;
+                                panel.Visibility = Visibility.Visible;
                             }
 
                         }
-                        foreach (TextBlock tshirt in FindVisualChildren<TextBlock>(this))
+                        foreach (TextBlock textBlock in FindVisualChildren<TextBlock>(this))
                         {
-                            if (tshirt.Name == "status")
+                            if (textBlock.Name == "status")
                             {
-                                tshirt.Text = "Downloading....";
+                                textBlock.Text = "Downloading....";
                             }
 
                         }
 
 
 
-                        foreach (MetroProgressBar tshirt in FindVisualChildren<MetroProgressBar>(this))
+                        foreach (MetroProgressBar progressBar in FindVisualChildren<MetroProgressBar>(this))
                         {
-                            if (tshirt.Name == "pbar")
+                            if (progressBar.Name == "pbar")
                             {
                             
                             
 
-                                tshirt.IsIndeterminate = true;
+                                progressBar.IsIndeterminate = true;
                             }
 
                         }
@@ -178,26 +178,26 @@ namespace PhotoBucket.Controls
 
 
 
-                        foreach (TextBlock tshirt in FindVisualChildren<TextBlock>(this))
+                        foreach (TextBlock textBlock in FindVisualChildren<TextBlock>(this))
                         {
-                            if (tshirt.Name == "status")
+                            if (textBlock.Name == "status")
                             {
-                                tshirt.Text = "Download Completed";
+                                textBlock.Text = "Download Completed";
                             }
 
                         }
 
                     
 
-                        foreach (MetroProgressBar tshirt in FindVisualChildren<MetroProgressBar>(this))
+                        foreach (MetroProgressBar progressBar in FindVisualChildren<MetroProgressBar>(this))
                         {
-                            if (tshirt.Name == "pbar")
+                            if (progressBar.Name == "pbar")
                             {
                            
                                 // Switches the bar from the busy animation to a full bar.
-                                tshirt.Value = 100;
+                                progressBar.Value = 100;
 
-                                tshirt.IsIndeterminate = false;
+                                progressBar.IsIndeterminate = false;
                             }
 
                         }
@@ -207,20 +207,20 @@ namespace PhotoBucket.Controls
                 catch (Exception ex)
                     { 
                         // A failed download or write ends the busy bar and says so in the status.
-                        foreach (TextBlock tshirt in FindVisualChildren<TextBlock>(this))
+                        foreach (TextBlock textBlock in FindVisualChildren<TextBlock>(this))
                         {
-                            if (tshirt.Name == "status")
+                            if (textBlock.Name == "status")
                             {
-                                tshirt.Text = "Download Failed";
+                                textBlock.Text = "Download Failed";
                             }
 
                         }
 
-                        foreach (MetroProgressBar tshirt in FindVisualChildren<MetroProgressBar>(this))
+                        foreach (MetroProgressBar progressBar in FindVisualChildren<MetroProgressBar>(this))
                         {
-                            if (tshirt.Name == "pbar")
+                            if (progressBar.Name == "pbar")
                             {
-                                tshirt.IsIndeterminate = false;
+                                progressBar.IsIndeterminate = false;
                             }
 
                         }
@@ -249,7 +249,7 @@ namespace PhotoBucket.Controls
             DataContext = item.ItemDetail;
             MainFlip.ItemsSource = mainColl;
             MainFlip.SelectedItem = item;
-            itembuc = item.Bucket; 
+            itemBucket = item.Bucket; 
         
         }
 
@@ -306,42 +306,42 @@ namespace PhotoBucket.Controls
         /// </summary>
         private void tshirtbtn_Click(object sender, RoutedEventArgs e)
         {
-            foreach (Image tshirt in FindVisualChildren<Image>(this))
+            foreach (Image image in FindVisualChildren<Image>(this))
             {
-                if (tshirt.Name == "tshirt")
+                if (image.Name == "tshirt")
                 {
-                    tshirt.Visibility = Visibility.Visible;
-                    tshirt.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/shirt.png", UriKind.Relative));
+                    image.Visibility = Visibility.Visible;
+                    image.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/shirt.png", UriKind.Relative));
                 }
 
             }
 
-            foreach (Slider tshirt in FindVisualChildren<Slider>(this))
+            foreach (Slider slider in FindVisualChildren<Slider>(this))
             {
-                if (tshirt.Name == "slider")
+                if (slider.Name == "slider")
                 {
-                    tshirt.Value = 200;
+                    slider.Value = 200;
                 }
 
             }
         }
         private void jarbtn_Click(object sender, RoutedEventArgs e)
         {
-            foreach (Image tshirt in FindVisualChildren<Image>(this))
+            foreach (Image image in FindVisualChildren<Image>(this))
             {
-                if (tshirt.Name == "tshirt")
+                if (image.Name == "tshirt")
                 {
-                    tshirt.Visibility = Visibility.Visible;
-                    tshirt.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/jar.png", UriKind.Relative));
+                    image.Visibility = Visibility.Visible;
+                    image.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/jar.png", UriKind.Relative));
                 }
 
             }
 
-            foreach (Slider tshirt in FindVisualChildren<Slider>(this))
+            foreach (Slider slider in FindVisualChildren<Slider>(this))
             {
-                if (tshirt.Name == "slider")
+                if (slider.Name == "slider")
                 {
-                    tshirt.Value = 200;
+                    slider.Value = 200;
                 }
 
             }
@@ -349,42 +349,42 @@ namespace PhotoBucket.Controls
 
         private void mugbtn_Click(object sender, RoutedEventArgs e)
         {
-            foreach (Image tshirt in FindVisualChildren<Image>(this))
+            foreach (Image image in FindVisualChildren<Image>(this))
             {
-                if (tshirt.Name == "tshirt")
+                if (image.Name == "tshirt")
                 {
-                    tshirt.Visibility = Visibility.Visible;
-                    tshirt.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/mug.png", UriKind.Relative));
+                    image.Visibility = Visibility.Visible;
+                    image.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/mug.png", UriKind.Relative));
                 }
 
             }
 
-            foreach (Slider tshirt in FindVisualChildren<Slider>(this))
+            foreach (Slider slider in FindVisualChildren<Slider>(this))
             {
-                if (tshirt.Name == "slider")
+                if (slider.Name == "slider")
                 {
-                    tshirt.Value = 200;
+                    slider.Value = 200;
                 }
 
             }
         }
         private void paperbtn_Click(object sender, RoutedEventArgs e)
         {
-            foreach (Image tshirt in FindVisualChildren<Image>(this))
+            foreach (Image image in FindVisualChildren<Image>(this))
             {
-                if (tshirt.Name == "tshirt")
+                if (image.Name == "tshirt")
                 {
-                    tshirt.Visibility = Visibility.Visible;
-                    tshirt.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/cup.png", UriKind.Relative));
+                    image.Visibility = Visibility.Visible;
+                    image.Source = new BitmapImage(new Uri("/PhotoBucket;component/Assets/cup.png", UriKind.Relative));
                 }
 
             }
 
-            foreach (Slider tshirt in FindVisualChildren<Slider>(this))
+            foreach (Slider slider in FindVisualChildren<Slider>(this))
             {
-                if (tshirt.Name == "slider")
+                if (slider.Name == "slider")
                 {
-                    tshirt.Value = 200;
+                    slider.Value = 200;
                 }
 
             }
@@ -393,20 +393,20 @@ namespace PhotoBucket.Controls
         private void cancelbtn_Click(object sender, RoutedEventArgs e)
         {
 
-            foreach (Image tshirt in FindVisualChildren<Image>(this))
+            foreach (Image image in FindVisualChildren<Image>(this))
             {
-                if (tshirt.Name == "tshirt")
+                if (image.Name == "tshirt")
                 {
-                    tshirt.Visibility = Visibility.Hidden;
+                    image.Visibility = Visibility.Hidden;
                 }
 
             }
 
-            foreach (Slider tshirt in FindVisualChildren<Slider>(this))
+            foreach (Slider slider in FindVisualChildren<Slider>(this))
             {
-                if (tshirt.Name == "slider")
+                if (slider.Name == "slider")
                 {
-                    tshirt.Value = 460;
+                    slider.Value = 460;
                 }
 
             }
@@ -414,34 +414,34 @@ namespace PhotoBucket.Controls
 
         /// <summary>
         /// Clears any earlier download status when the page changes. The source panel is shown only
-        /// for buckets "propen1" and "propen2"; itembuc is set once per SetDataContext, so every
+        /// for buckets "propen1" and "propen2"; itemBucket is set once per SetDataContext, so every
         /// page gets the same result.
         /// </summary>
         private void PreviewFlip_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            foreach (StackPanel tshirt in FindVisualChildren<StackPanel>(this))
+            foreach (StackPanel panel in FindVisualChildren<StackPanel>(this))
             {
-                if (tshirt.Name == "stackstatus")
+                if (panel.Name == "stackstatus")
                 {
-                    tshirt.Visibility = Visibility.Hidden;
+                    panel.Visibility = Visibility.Hidden;
                 }
 
             }
-            foreach (TextBlock tshirt in FindVisualChildren<TextBlock>(this))
+            foreach (TextBlock textBlock in FindVisualChildren<TextBlock>(this))
             {
-                if (tshirt.Name == "status")
+                if (textBlock.Name == "status")
                 {
-                    tshirt.Text = "";
+                    textBlock.Text = "";
                 }
 
             }
 
-            foreach (MetroProgressBar tshirt in FindVisualChildren<MetroProgressBar>(this))
+            foreach (MetroProgressBar progressBar in FindVisualChildren<MetroProgressBar>(this))
             {
-                if (tshirt.Name == "pbar")
+                if (progressBar.Name == "pbar")
                 {
                    
-                    tshirt.IsIndeterminate = true;
+                    progressBar.IsIndeterminate = true;
                 }
 
             }
@@ -450,17 +450,17 @@ namespace PhotoBucket.Controls
 
 
 
-            foreach (StackPanel tshirt in FindVisualChildren<StackPanel>(this))
+            foreach (StackPanel panel in FindVisualChildren<StackPanel>(this))
             {
-                if (tshirt.Name == "sourcepanel")
+                if (panel.Name == "sourcepanel")
                 {
-                    if (itembuc == "propen1" || itembuc == "propen2")
+                    if (itemBucket == "propen1" || itemBucket == "propen2")
                     {
-                        tshirt.Visibility = Visibility.Visible;
+                        panel.Visibility = Visibility.Visible;
                     }
                     else
                     {
-                        tshirt.Visibility = Visibility.Hidden;
+                        panel.Visibility = Visibility.Hidden;
                     }
                 }
                     
@@ -473,13 +473,12 @@ namespace PhotoBucket.Controls
         /// </summary>
         private void MainFlip_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            foreach (FlipView tshirt in FindVisualChildren<FlipView>(this))
+            foreach (FlipView flipView in FindVisualChildren<FlipView>(this))
             {
-                if (tshirt.Name == "PreviewFlip")
+                if (flipView.Name == "PreviewFlip")
                 {
 
-                    var currentSetIndex = (int)tshirt.SelectedIndex; 
-                    tshirt.SelectedIndex = currentSetIndex+1;
+                    flipView.SelectedIndex++;
                 }
                    
 
@@ -506,13 +505,12 @@ namespace PhotoBucket.Controls
                 // touch.
                 if (Math.Abs(deltaX) > 0 || Math.Abs(deltaY) > 0)
                 {
-                    foreach (FlipView tshirt in FindVisualChildren<FlipView>(this))
+                    foreach (FlipView flipView in FindVisualChildren<FlipView>(this))
                 {
-                    if (tshirt.Name == "PreviewFlip")
+                    if (flipView.Name == "PreviewFlip")
                     {
 
-                        var currentSetIndex = (int)tshirt.SelectedIndex;
-                         tshirt.SelectedIndex = currentSetIndex + 1;
+                        flipView.SelectedIndex++;
                     }
                    
                 }
@@ -530,11 +528,11 @@ namespace PhotoBucket.Controls
         private void reportbtn_Click(object sender, RoutedEventArgs e)
         {
             // Reuses the save button's Tag URL; only the first match is used.
-            foreach (Button tshirt in FindVisualChildren<Button>(this))
+            foreach (Button button in FindVisualChildren<Button>(this))
             {
-                if (tshirt.Name == "savebtn")
+                if (button.Name == "savebtn")
                 {
-                    var url = tshirt.Tag.ToString();
+                    var url = button.Tag.ToString();
                     var trimmedUrl = Regex.Match(url, "^(.*?)\\?").Value;
 
 
@@ -553,11 +551,11 @@ namespace PhotoBucket.Controls
 
         private void copybtn_Click(object sender, RoutedEventArgs e)
         {
-            foreach (Button tshirt in FindVisualChildren<Button>(this))
+            foreach (Button button in FindVisualChildren<Button>(this))
             {
-                if (tshirt.Name == "savebtn")
+                if (button.Name == "savebtn")
                 {
-                    var url = tshirt.Tag.ToString();
+                    var url = button.Tag.ToString();
                     var trimmedUrl = Regex.Match(url, "^(.*?)\\?").Value;
 
 
