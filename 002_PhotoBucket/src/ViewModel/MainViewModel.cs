@@ -30,7 +30,7 @@ namespace PhotoBucket.ViewModel
         /// trailing separator of BaseDirectory. So C:\App\ becomes C:\App, and each path is
         /// C:\App\test plus the file name.
         /// </summary>
-        public IEnumerable<string> menu1 = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(AppContext.BaseDirectory), @"test\sd1sds.txt")).ToArray();
+        public IEnumerable<string> menu1 = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(AppContext.BaseDirectory), @"test\sd1sds.txt"));
         public IEnumerable<string> menu2 = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(AppContext.BaseDirectory), @"test\jn2gb.txt"));
         public IEnumerable<string> menu3 = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(AppContext.BaseDirectory), @"test\tgtv3v.txt"));
         public IEnumerable<string> menu4 = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(AppContext.BaseDirectory), @"test\junj4br.txt"));

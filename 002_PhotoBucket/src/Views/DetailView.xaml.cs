@@ -37,8 +37,7 @@ namespace PhotoBucket.Views
             ReloadSpinner.Spin = true;
             try
             {
-                var items = _bucket.Items;
-                ItemView.SetItemsSource(items);
+                ItemView.SetItemsSource(_bucket.Items);
 
                 // The search is reset to null here and on reload, so both start from the same
                 // search state.
@@ -105,8 +104,7 @@ namespace PhotoBucket.Views
                 _bucket.SearchText = SearchText.Text.Replace(" ", "%20").Replace("!", "");
                 _bucket.Search();
 
-                var s = _bucket.Items;
-                ItemView.SetItemsSource(s);
+                ItemView.SetItemsSource(_bucket.Items);
             }
         }
 
@@ -114,8 +112,7 @@ namespace PhotoBucket.Views
         {
             _bucket.SearchText = SearchText.Text.Replace(" ", "%20").Replace("!", "");
             _bucket.Search();
-            var d = _bucket.Items;
-            ItemView.SetItemsSource(d);
+            ItemView.SetItemsSource(_bucket.Items);
         }
 
         private void SearchText_SuggestionChosen(AutoSuggestBox sender, AutoSuggestBoxSuggestionChosenEventArgs args)
@@ -123,8 +120,7 @@ namespace PhotoBucket.Views
             _bucket.SearchText = SearchText.Text.Replace(" ", "%20").Replace("!", "");
             _bucket.Search();
 
-            var d = _bucket.Items;
-            ItemView.SetItemsSource(d);
+            ItemView.SetItemsSource(_bucket.Items);
         }
 
         /// <summary>
@@ -136,8 +132,7 @@ namespace PhotoBucket.Views
 
             ItemView.listView.Items.Refresh();
 
-            var items = _bucket.Items;
-            ItemView.SetItemsSource(items);
+            ItemView.SetItemsSource(_bucket.Items);
 
             _bucket.SearchText = null;
             _bucket.Search();

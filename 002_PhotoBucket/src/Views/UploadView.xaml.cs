@@ -49,14 +49,14 @@ namespace PhotoBucket.Views
                 Multiselect = true,
             };
 
-            using (var bg = dialog)
+            using (dialog)
             {
                 // Cancelling keeps the previous folder list; OK replaces it rather than appending.
                 if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
                 {
                    
                     Folders.Clear();
-                    foreach (var folder in bg.FileNames)
+                    foreach (var folder in dialog.FileNames)
                     {
                         Folders.Add(folder);
                     }
