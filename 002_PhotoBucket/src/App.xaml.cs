@@ -60,9 +60,9 @@ namespace PhotoBucket
                 e.SetObserved();
             };
         }
-        private void ShowMessage(string e)
+        private void ShowMessage(string message)
         {
-            System.Windows.MessageBox.Show(e, "Something went wrong ! Please try again...");
+            System.Windows.MessageBox.Show(message, "Something went wrong ! Please try again...");
         }
     }
 }

@@ -33,19 +33,19 @@ namespace PhotoBucket.Controls
 
         private void UnlikeButton_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            dynamic b = ((System.Windows.Controls.Button)sender).DataContext;
-            b.SetIsLiked(false);
+            dynamic bucketItem = ((System.Windows.Controls.Button)sender).DataContext;
+            bucketItem.SetIsLiked(false);
             if (RemoveItemOnUnlike)
             {
                 // UpdateItem must be assigned whenever RemoveItemOnUnlike is true.
-                UpdateItem(b);
+                UpdateItem(bucketItem);
             }
         }
 
         private void LikeButton_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            dynamic b = ((System.Windows.Controls.Button)sender).DataContext;
-            b.SetIsLiked(true);
+            dynamic bucketItem = ((System.Windows.Controls.Button)sender).DataContext;
+            bucketItem.SetIsLiked(true);
         }
 
         private void UIElement_OnPointerPressed(object sender, System.Windows.Input.MouseButtonEventArgs mouseButtonEventArgs)

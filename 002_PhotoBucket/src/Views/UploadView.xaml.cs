@@ -144,9 +144,9 @@ namespace PhotoBucket.Views
                 IsUploading = false;
                 Upload.IsEnabled = true;
 
-                foreach (var buc in Buckets)
+                foreach (var bucketName in Buckets)
                 {
-                    ParentViewModel.TryAddMenu(buc);
+                    ParentViewModel.TryAddMenu(bucketName);
                 }
             }
         }
